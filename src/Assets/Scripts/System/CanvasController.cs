@@ -15,6 +15,7 @@ public class CanvasControl : MonoBehaviour
         levelText = transform.Find("Top/LevelTxt").GetComponent<Text>();
         levelText.text = "";
         hintBtn = transform.Find("Bottom/Hint").GetComponent<Button>();
+        hintBtn.onClick.AddListener(() => AdManager.Instance.ShowAd(GameManager.Instance.ShowHint));
         settingBtn = transform.Find("Top/SettingButton").GetComponent<Button>();
         settingBtn.onClick.AddListener(() =>
         {

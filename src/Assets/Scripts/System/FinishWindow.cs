@@ -47,6 +47,7 @@ public class FinishWindow : MonoBehaviour {
             stars[1].gameObject.SetActive_Check(false);
             stars[2].gameObject.SetActive_Check(false);
         }
+        effectCoroutine = StartCoroutine(EffectCo(isWin));
     }
 
     IEnumerator EffectCo(bool isWin)

@@ -191,7 +191,7 @@ public class Sound : MonoBehaviour
       {
         m_effectSound.clip = audioClip;
       }
-      m_effectSound.volume = soundVolume;
+      m_effectSound.volume = isMute ? 0 : soundVolume;
       m_effectSound.Play();
     }
   }
@@ -217,7 +217,7 @@ public class Sound : MonoBehaviour
       {
         m_effectSound.clip = audioClip;
       }
-      m_effectSound.volume = soundVolume;
+      m_effectSound.volume = isMute ? 0 : soundVolume;
       m_effectSound.Play();
     }
   }

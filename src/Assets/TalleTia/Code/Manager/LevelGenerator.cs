@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using cakeslice;
 using System.Linq;
 
 public class LevelGenerator : MonoBehaviour
