@@ -50,9 +50,9 @@ public static class Host
             if (!Click(rest))
                 Console.WriteLine("no active button " + rest);
         }
-        else if (words[0] == "drag" && words.Length > 1 && words.Skip(1).All(w => w.Split(',').Length == 2))
+        else if (words[0] == "drag" && words.Length > 1 && words.Skip(1).All(w => w.Split(',').Length == 2 && w.Split(',').All(IsNumber)))
             Drag(words.Skip(1).Select(w => w.Split(',')).Select(p => new Vector3(Number(p[0]), Number(p[1]), 0)).ToArray());
-        else if (words[0] == "wait" && words.Length == 2)
+        else if (words[0] == "wait" && words.Length == 2 && IsNumber(words[1]))
             Wait(Number(words[1]));
         else if (words[0] == "show")
             Console.Write(Show());
@@ -61,6 +61,7 @@ public static class Host
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static bool IsNumber(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
 
     // presses the active button whose path ends with the given one, then runs a frame
     public static bool Click(string path)

@@ -62,12 +62,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-            Save();
-        }
-
         static void Set(string key, string value)
         {
             values[key] = value;
