@@ -162,6 +162,11 @@ public class JobTests
         Assert.Matches("music: Game volume 0.[0-4]", Host.Show());
         Host.Wait(3);
         Assert.Contains("music: Menu volume 0.5", Host.Show());
+        Host.Click("Top/SettingButton");
+        Host.Click("PopWindow/SoundBtn");
+        Sound.Instance.PlayBgMusic("Game");
+        Host.Wait(4);
+        Assert.Contains("music: Game volume 0" + NL, Host.Show());
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class RuleTests
     [Fact]
     public void GeneratedRouteAndShopsKeepTheirRules()
     {
-        foreach (int level in new[] { 5, 6, 12 })
+        foreach (int level in new[] { 5, 6, 12, 20 })
             for (int seed = 1; seed <= 4; seed++)
             {
                 Play.Begin(level, seed: seed);
@@ -75,6 +75,8 @@ public class RuleTests
 
                 var elements = Play.Elements();
                 Assert.Equal(2 * generator.maze.naichaPair, elements.Count);
+                // a pair is given up only after each run of failed placements, not on every further one
+                Assert.True(2 * generator.maze.naichaPair >= GameManager.Instance.GetNaichaPairNum());
                 Assert.Equal(elements.Count, elements.Select(e => e.transform.position).Distinct().Count());
                 for (int i = 0; i < elements.Count; i++)
                 {

@@ -140,7 +140,7 @@ public class Sound : MonoBehaviour
           StopBgMusic();
           m_bgMusic.clip = clip;
           m_bgMusic.Play();
-          m_bgMusic.DOFade(musicVolume, 2);
+          m_bgMusic.DOFade(isMute || isAdMute ? 0 : musicVolume, 2);
           // 从内存中卸载背景音乐
           Resources.UnloadAsset(lastClip);
         });
@@ -148,7 +148,7 @@ public class Sound : MonoBehaviour
       else {
         m_bgMusic.clip = clip;
         m_bgMusic.Play();
-        m_bgMusic.volume = musicVolume;
+        m_bgMusic.volume = isMute || isAdMute ? 0 : musicVolume;
       }
     }
     else {
@@ -191,7 +191,7 @@ public class Sound : MonoBehaviour
       {
         m_effectSound.clip = audioClip;
       }
-      m_effectSound.volume = isMute ? 0 : soundVolume;
+      m_effectSound.volume = isMute || isAdMute ? 0 : soundVolume;
       m_effectSound.Play();
     }
   }
@@ -217,7 +217,7 @@ public class Sound : MonoBehaviour
       {
         m_effectSound.clip = audioClip;
       }
-      m_effectSound.volume = isMute ? 0 : soundVolume;
+      m_effectSound.volume = isMute || isAdMute ? 0 : soundVolume;
       m_effectSound.Play();
     }
   }

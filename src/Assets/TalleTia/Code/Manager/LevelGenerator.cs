@@ -417,6 +417,7 @@ public class LevelGenerator : MonoBehaviour
             elementCount++;
             if (elementCount > elementCalculateLimit)
             {
+                elementCount = 0;
                 maze.naichaPair--;
             }
 
