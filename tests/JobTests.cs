@@ -89,7 +89,7 @@ public class JobTests
         Assert.Contains("CommentTitle: commentTitleSprites[0] alpha 0 enabled", shown);
         Assert.Contains("Star2: stars[2]", shown);
         string[] comment = UnityEngine.Object.FindObjectOfType<FinishWindow>().commentTxt.text.Split(":\n");
-        Assert.Contains(comment[0], Const.name);
+        Assert.Contains(comment[0], Const.guestNames);
         Assert.Contains(comment[1], Const.WinComment);
         Host.Wait(1);
         Assert.Contains("CommentTitle: commentTitleSprites[0] alpha 1", Host.Show());

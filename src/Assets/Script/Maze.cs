@@ -10,7 +10,7 @@ public class Maze : MonoBehaviour
   public int naichaPair=4;
   public Vector2 distance;
 
-  public Vector2[,] CreatPts()
+  public Vector2[,] CreatePts()
   {
     Vector2[,] pts = new Vector2[width, height];
     for (int i = 0; i < width; i++)
@@ -77,14 +77,14 @@ public class Maze : MonoBehaviour
 
   public bool PutElement(List<ElementPos> poses, List<CheckPoint> path)
   {
-    int nchaCount = checknaichaTimes;
+    int checkTimesLeft = checknaichaTimes;
     bool matching = GenerateElements(poses, path);
     while (!matching)
     {
-      nchaCount -= 1;
+      checkTimesLeft -= 1;
       poses.Clear();
       matching = GenerateElements(poses, path);
-      if(nchaCount <= 0)
+      if(checkTimesLeft <= 0)
       {
         return false;
       }

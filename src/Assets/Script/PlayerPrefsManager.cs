@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerPrefsManager : MonoBehaviour{
 
   const string MUSIC_VOLUME_KEY="music_volume";
-  const string EFFECT_VOLIME_KEY="effect_volume";
+  const string EFFECT_VOLUME_KEY="effect_volume";
   const string LEVEL_KEY="level";
 
   public static void SetMusicVolume(float volume){
@@ -27,13 +27,13 @@ public class PlayerPrefsManager : MonoBehaviour{
 
 
   public static void SetEffectVolume(float volume){
-    if(volume >= 0f && volume <= 1f) PlayerPrefs.SetFloat(EFFECT_VOLIME_KEY, volume);
+    if(volume >= 0f && volume <= 1f) PlayerPrefs.SetFloat(EFFECT_VOLUME_KEY, volume);
     else Debug.LogError("Effect Sound out of range");
   }
   
   public static float GetEffectVolume() {
     if(hasEffectKey()){
-      return PlayerPrefs.GetFloat(EFFECT_VOLIME_KEY);
+      return PlayerPrefs.GetFloat(EFFECT_VOLUME_KEY);
     }else{
       SetEffectVolume(0.5f);
       Debug.Log("No Effect Sound Key, set to dafault value: 0.5");
@@ -42,7 +42,7 @@ public class PlayerPrefsManager : MonoBehaviour{
   }
 
   public static bool hasEffectKey(){
-    return PlayerPrefs.HasKey(EFFECT_VOLIME_KEY);
+    return PlayerPrefs.HasKey(EFFECT_VOLUME_KEY);
   }
 
   public static void SetLevel(int level){

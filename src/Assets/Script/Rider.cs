@@ -6,23 +6,23 @@ public class Rider : MonoBehaviour
   public Transform[] posTrans;
   SpriteRenderer spriteRenderer;
 
-  ParticleSystem smokeVFx;
+  ParticleSystem smokeVFX;
   
   public void Init()
   {
 
     spriteRenderer = GetComponentInChildren<SpriteRenderer>(true);
-    smokeVFx = GetComponentInChildren<ParticleSystem>(true);
+    smokeVFX = GetComponentInChildren<ParticleSystem>(true);
     StopSmokeVFX();
     Hide();
   }
 
   public void PlaySmokeVFX(){
-    smokeVFx.Play();
+    smokeVFX.Play();
   }
 
   public void StopSmokeVFX(){
-    smokeVFx.Stop();
+    smokeVFX.Stop();
   }
   
   public void Hide()
@@ -33,7 +33,7 @@ public class Rider : MonoBehaviour
   public void Reset(Vector2 pos)
   {
     spriteRenderer.sprite = sprites[3];
-    smokeVFx.transform.localPosition = posTrans[3].localPosition;
+    smokeVFX.transform.localPosition = posTrans[3].localPosition;
     transform.position = pos;
     transform.localScale = Vector3.one;
     gameObject.SetActive(true);
@@ -43,7 +43,7 @@ public class Rider : MonoBehaviour
   public void SetSprite(int dirIndex)
   {
     spriteRenderer.sprite = sprites[dirIndex];
-    smokeVFx.transform.localPosition = posTrans[dirIndex].localPosition;
+    smokeVFX.transform.localPosition = posTrans[dirIndex].localPosition;
   
   
   }

@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
 
     bool isWin;
 
-    Coroutine ShowHintCoroutin;
+    Coroutine showHintCoroutine;
 
 
     private void Start()
@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour
 
         Sound.Instance.PlayBgMusic("Game");
 
-        levelGenerator.CreatLevel();
+        levelGenerator.CreateLevel();
     }
 
 
@@ -180,9 +180,9 @@ public class GameManager : MonoBehaviour
 
     public void ResetLevel()
     {
-        if (ShowHintCoroutin != null)
+        if (showHintCoroutine != null)
         {
-            StopCoroutine(ShowHintCoroutin);
+            StopCoroutine(showHintCoroutine);
         }
 
         pathDraw.CloseHintLine();
@@ -198,14 +198,14 @@ public class GameManager : MonoBehaviour
         level++;
         SetActualSize();
 
-        if (ShowHintCoroutin != null)
+        if (showHintCoroutine != null)
         {
-            StopCoroutine(ShowHintCoroutin);
+            StopCoroutine(showHintCoroutine);
         }
         pathDraw.CloseHintLine();
         PlayerPrefsManager.SetLevel(level);
 
-        levelGenerator.CreatLevel();
+        levelGenerator.CreateLevel();
     }
 
 
@@ -242,7 +242,7 @@ public class GameManager : MonoBehaviour
             isWin = true;
             rider.transform.DOKill();
 
-            string s = Const.name.GetRandom() + ":\n" + Const.WinComment.GetRandom();
+            string s = Const.guestNames.GetRandom() + ":\n" + Const.WinComment.GetRandom();
 
             ShowFinishWindow(true, s, NextLevel);
             return true;
@@ -259,11 +259,11 @@ public class GameManager : MonoBehaviour
 
     public void ShowHint()
     {
-        if (ShowHintCoroutin != null)
+        if (showHintCoroutine != null)
         {
-            StopCoroutine(ShowHintCoroutin);
+            StopCoroutine(showHintCoroutine);
         }
-        ShowHintCoroutin = StartCoroutine(ShowHintCo());
+        showHintCoroutine = StartCoroutine(ShowHintCo());
     }
 
     IEnumerator ShowHintCo()
@@ -341,7 +341,7 @@ public class GameManager : MonoBehaviour
                 hasNaicha = false;
                 finishPair++;
                 Sound.Instance.PlaySfx("拾取");
-                collectEffectCtrl.Colllect(isPeople, blockPos);
+                collectEffectCtrl.Collect(isPeople, blockPos);
                 return;
             }
             else
@@ -361,7 +361,7 @@ public class GameManager : MonoBehaviour
             {
                 Sound.Instance.PlaySfx("拾取");
                 hasNaicha = true;
-                collectEffectCtrl.Colllect(isPeople, blockPos);
+                collectEffectCtrl.Collect(isPeople, blockPos);
                 return;
             }
             else
@@ -426,15 +426,15 @@ public class GameManager : MonoBehaviour
 
     public int GetNaichaPairNum()
     {
-        int info = Mathf.Max(1, level - 3) * 2;
-        int num = Mathf.RoundToInt(11 * (1 - 20 / (20 + info - 0.4f)));
+        int difficulty = Mathf.Max(1, level - 3) * 2;
+        int num = Mathf.RoundToInt(11 * (1 - 20 / (20 + difficulty - 0.4f)));
         return Mathf.Clamp(num, 1, 11);
     }
 
     public int GetRoadSegNum()
     {
-        int info = Mathf.Max(1, level - 3) * 2;
-        int num = Mathf.RoundToInt(24 * (1 - 8 / (8 + info - 0.4f)));
+        int difficulty = Mathf.Max(1, level - 3) * 2;
+        int num = Mathf.RoundToInt(24 * (1 - 8 / (8 + difficulty - 0.4f)));
         return Mathf.Clamp(num, 1, 24);
     }
 

@@ -70,7 +70,7 @@ public class LevelGenerator : MonoBehaviour
     public void CreateBlocksAndPts()
     {
         elementList = new List<Element>();
-        Vector2[,] tmp = maze.CreatPts();
+        Vector2[,] tmp = maze.CreatePts();
         for (int i = 0; i < tmp.GetLength(0); i++)
         {
             for (int j = 0; j < tmp.GetLength(1); j++)
@@ -284,7 +284,7 @@ public class LevelGenerator : MonoBehaviour
         }
         else
         {
-            PutPesetPathAndElement();
+            PutPresetPathAndElement();
         }
 
         manager.rider.Reset(pts[manager.actualSize.minX, manager.actualSize.minY].transform.position);
@@ -292,7 +292,7 @@ public class LevelGenerator : MonoBehaviour
         GameManager.Instance.RiderComeIn();
     }
 
-    public void CreatLevel()
+    public void CreateLevel()
     {
         GameManager manager = GameManager.Instance;
         manager.canvasControl.ShowLevel();
@@ -301,7 +301,7 @@ public class LevelGenerator : MonoBehaviour
 
         if (manager.level <= 4)
         {
-            PutPesetPathAndElement();
+            PutPresetPathAndElement();
         }
         #endregion
         else
@@ -319,7 +319,7 @@ public class LevelGenerator : MonoBehaviour
         GameManager.Instance.RiderComeIn();
     }
 
-    void PutPesetPathAndElement()
+    void PutPresetPathAndElement()
     {
         ResetAll();
 
@@ -333,15 +333,15 @@ public class LevelGenerator : MonoBehaviour
         }
 
         #region 添加元素拿物体的点
-        List<Vector2> ElementPos = Const.tutorialElement[manager.level];
+        List<Vector2> elementPos = Const.tutorialElement[manager.level];
         List<Vector2> streetPos = Const.tutorialElementStreetpos[manager.level];
 
-        maze.naichaPair = ElementPos.Count / 2;
+        maze.naichaPair = elementPos.Count / 2;
         maze.pathLength = path.Count;
 
         int index = 0;
         bool isPeople = false;
-        foreach (var item in ElementPos)
+        foreach (var item in elementPos)
         {
             Element tmpElement = GetElement();
             Dir dir = Dir.Down;

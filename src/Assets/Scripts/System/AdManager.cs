@@ -8,7 +8,7 @@ public class AdManager : MonoBehaviour, IUnityAdsListener
     private const string androidID = "YOUR_ANDROID_GAME_ID";
     private const string appleStoreID = "YOUR_APPLE_GAME_ID";
 
-    private const string rewardedVideoPlaceMent = "rewardedVideo";
+    private const string rewardedVideoPlacement = "rewardedVideo";
 
     public bool isTestMode = true;
 
@@ -34,12 +34,12 @@ public class AdManager : MonoBehaviour, IUnityAdsListener
     }
     IEnumerator ShowAdCo()
     {
-        while (!Advertisement.IsReady(rewardedVideoPlaceMent))
+        while (!Advertisement.IsReady(rewardedVideoPlacement))
         { 
             yield return null;
         }
         Sound.Instance.SetAdMute(true);
-        Advertisement.Show(rewardedVideoPlaceMent);
+        Advertisement.Show(rewardedVideoPlacement);
     }
 
     public void OnUnityAdsReady(string placementId) 

@@ -10,7 +10,7 @@ public class CollectEffectCtrl : MonoBehaviour {
 
 	public Queue<CollectEffect> effectQ = new Queue<CollectEffect>();
 
-	public void Colllect(bool isPeople,Vector3 pos)
+	public void Collect(bool isPeople,Vector3 pos)
 	{
 		CollectEffect effect = GetEffect();
 

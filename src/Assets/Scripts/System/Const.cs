@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Const : MonoBehaviour
 {
-    public static List<string> name = new List<string>
+    public static List<string> guestNames = new List<string>
     {
         "王铁蛋",
 "李铁锤",
