@@ -17,7 +17,7 @@ public class Opening : MonoBehaviour
   private void StartGame()
   {
     SceneManager.LoadScene("Game");
-    Sound.Instance.PlaySfx("拾取");
+    Sound.Instance.PlaySfx(Const.S_PickUp);
   }
 
 

@@ -67,9 +67,8 @@ public class PathDraw : MonoBehaviour
   {
     if (line == null)
       return;
-    List<Vector3> moreList = new List<Vector3>();
-    moreList.Add(position);
-    List<Vector3> newpts = moreList;
+    List<Vector3> newpts = new List<Vector3>();
+    newpts.Add(position);
     foreach (var item in path)
     {
       newpts.Add(item.transform.position);

@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
                 }
 
 
-                riderTrans.DOMove(nextPos, 0.5f).SetEase(Ease.Linear);
+                riderTrans.DOMove(nextPos, moveTime).SetEase(Ease.Linear);
                 rider.SetSprite(dirToIndex[dir]);
             }
 
@@ -278,7 +278,7 @@ public class GameManager : MonoBehaviour
         hasNaicha = false;
         isWin = false;
         ChangeGameStat(GameStat.Anim);
-        Sound.Instance.PlaySfx("行驶");
+        Sound.Instance.PlaySfx(Const.S_Run);
         rider.PlaySmokeVFX();
         finishPair = 0;
     }
@@ -326,7 +326,7 @@ public class GameManager : MonoBehaviour
         }
         drawedPath.Add(pt);
 
-        Sound.Instance.PlaySfx("Connect", -0.1f + count * 0.1f);
+        Sound.Instance.PlaySfx(Const.S_Connect, -0.1f + count * 0.1f);
         ShowPath();
     }
 
@@ -340,7 +340,7 @@ public class GameManager : MonoBehaviour
             {
                 hasNaicha = false;
                 finishPair++;
-                Sound.Instance.PlaySfx("拾取");
+                Sound.Instance.PlaySfx(Const.S_PickUp);
                 collectEffectCtrl.Collect(isPeople, blockPos);
                 return;
             }
@@ -359,7 +359,7 @@ public class GameManager : MonoBehaviour
         {
             if (!isPeople)
             {
-                Sound.Instance.PlaySfx("拾取");
+                Sound.Instance.PlaySfx(Const.S_PickUp);
                 hasNaicha = true;
                 collectEffectCtrl.Collect(isPeople, blockPos);
                 return;
@@ -451,7 +451,7 @@ public class GameManager : MonoBehaviour
            SetTutorial();
        });
 
-        Sound.Instance.PlaySfx("行驶");
+        Sound.Instance.PlaySfx(Const.S_Run);
     }
 }
 
